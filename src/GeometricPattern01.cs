@@ -1,0 +1,141 @@
+using ArabesquePattern;
+using Grasshopper.Kernel;
+using Rhino.Geometry;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+// In order to load the result of this wizard, you will also need to
+// add the output bin/ folder of this project to the list of loaded
+// folder in Grasshopper.
+// You can use the _GrasshopperDeveloperSettings Rhino command for that.
+
+namespace Parakeet
+{
+    /// <summary>
+    /// Pattern A: each edge yields a four-point stroke. It starts at the edge midpoint, steps
+    /// Factor toward the center along the midpoint spoke, jumps to Factor along the vertex spoke,
+    /// and ends at the center.
+    /// </summary>
+    public class GeometricPattern01 : GH_Component
+    {
+        /// <summary>
+        /// Each implementation of GH_Component must provide a public 
+        /// constructor without any arguments.
+        /// Category represents the Tab in which the component will appear, 
+        /// Subcategory the panel. If you use non-existing tab or panel names, 
+        /// new tabs/panels will automatically be created.
+        /// </summary>
+        public GeometricPattern01()
+          : base("Pattern Genotype A", "PatternGenA",
+              "a Method of Generating Patterns on Custom Cells (Hint: Works Best with Cells from Parakeet’s “Tiling” Category)  \n \n" + "[Based on Jane Doe’s Dissertation "
+              + "[See https://profile.example/in/janedoe/ or patterns.example/blog], Shared under Creative Common License “Attribution-ShareAlike” (CC BY-SA)]",
+              "Parakeet", "Pattern Generation")
+        {
+        }
+
+        /// <summary>
+        /// Registers all the input parameters for this component.
+        /// </summary>
+        protected override void RegisterInputParams(Grasshopper.Kernel.GH_Component.GH_InputParamManager pManager)
+        {
+            pManager.AddCurveParameter("Base Polylines", "B", "Base Polylines (Cells)", GH_ParamAccess.item);
+            // Factor is a line parameter: 0 is the start of each line and 1 its end. Values
+            // outside 0..1 are not clamped, so the points extrapolate.
+            pManager.AddNumberParameter("Factor", "F", "Normalized Genotype Factor (a Number between 0~1)", GH_ParamAccess.item, 0.5);
+        }
+
+        /// <summary>
+        /// Registers all the output parameters for this component.
+        /// </summary>
+        protected override void RegisterOutputParams(Grasshopper.Kernel.GH_Component.GH_OutputParamManager pManager)
+        {
+            pManager.AddCurveParameter("Pattern", "P", "Geometric Pattern", GH_ParamAccess.list);
+  
+        }
+
+        /// <summary>
+        /// This is the method that actually does the work.
+        /// </summary>
+        /// <param name="DA">The DA object can be used to retrieve data from input parameters and 
+        /// to store data in output parameters.</param>
+        protected override void SolveInstance(Grasshopper.Kernel.IGH_DataAccess DA)
+        {
+            //**** CHEKCING T I M E  L I C E N S E
+            Time LicenseKey = new Time();
+            bool Passed = LicenseKey.TimeChecking();
+            if (!Passed)
+            {
+                this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, LicenseKey.GetMessage());
+                return;
+            }
+
+            Curve[] Cell = new Curve[1];
+            double Factor = 0.5;
+
+            if (!DA.GetData(0, ref Cell[0])) return;
+            if (!DA.GetData(1, ref Factor)) return;
+
+
+            Polyline CellPLYAli = new Polyline();
+            // The cell must be convertible to a polyline; the segments and center below come from
+            // this polyline.
+            Cell[0].TryGetPolyline(out CellPLYAli);
+
+            List<Polyline> BasePattern2cellPly = new List<Polyline>();
+            List<Line> CellLines = new List<Line>();
+            List<Point3d> CellPt3 = new List<Point3d>();
+            // GetSegments gives one line per edge, including the closing edge of a closed cell.
+            // Each edge's From is its starting vertex.
+            CellLines.AddRange(CellPLYAli.GetSegments()); CellPt3.AddRange(CellPLYAli.ToNurbsCurve().GrevillePoints());
+            // This is the center of the vertices, not the area centroid. All strokes end here.
+            Point3d CenterPoint = CellPLYAli.CenterPoint();
+
+            // One stroke is added per edge, so the number of strokes equals the number of cell
+            // edges.
+            for (int k = 0; k < CellLines.Count; k++)
+            {
+                // Example: edge (0,0)-(1,0), center (0.5,0.5), Factor 0.5 gives (0.5,0),
+                // (0.5,0.25), (0.25,0.25), (0.5,0.5). At Factor 1 the two middle points both land
+                // on the center.
+                Point3d[] BasePatternPts2 = new Point3d[4]
+                {
+                    CellLines[k].PointAt(0.5),
+                    new Line(CellLines[k].PointAt(0.5), CenterPoint).PointAt(Factor),
+                    new Line(CellLines[k].From, CenterPoint).PointAt(Factor),
+                    CenterPoint
+                };
+
+                BasePattern2cellPly.Add(new Polyline(BasePatternPts2));
+            }
+
+            // Strokes are output in edge order.
+            DA.SetDataList(0, BasePattern2cellPly);
+
+        }
+
+        /// <summary>
+        /// Provides an Icon for the component.
+        /// </summary>
+        protected override System.Drawing.Bitmap Icon
+        {
+            get
+            {
+                return Properties.Resources.PG_I;
+            }
+        }
+        public override GH_Exposure Exposure
+        {
+            get { return GH_Exposure.tertiary; }
+        }
+        /// <summary>
+        /// Gets the unique ID for this component. Do not change this ID after release.
+        /// </summary> 
+        public override Guid ComponentGuid
+        {
+            // Saved definitions find the component by this GUID, so changing it breaks existing
+            // files.
+            get { return new Guid("d8d93825-2443-4a5c-b9b9-85f8cee382b8"); }
+        }
+    }
+}

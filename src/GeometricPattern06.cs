@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Grasshopper.Kernel;
+using Rhino;
+using Rhino.Geometry;
+
+namespace Parakeet
+{
+    /// <summary>
+    /// Draws one three-point arm per edge of the cell, running from a point on the edge to a point
+    /// on the edge's midline and then to the cell centre.
+    /// </summary>
+    public class GeometricPattern06 : GH_Component
+    {
+        public GeometricPattern06()
+          : base("Pattern Genotype F", "PatternGenF", "a Method of Generating Patterns on Custom Cells (Hint: Works Best with Cells from Parakeet’s “Tiling” Category)  \n \n [Based on Jordan Reyes’s Dissertation [See https://profile.example/jordanreyes/ or patternlab.example/blog], Shared under Creative Common License “Attribution-ShareAlike” (CC BY-SA)]", "Parakeet", "Pattern Generation")
+        {
+        }
+
+        /// <summary>
+        /// Registers all the input parameters for this component.
+        /// </summary>
+        protected override void RegisterInputParams(GH_Component.GH_InputParamManager pManager)
+        {
+            pManager.AddCurveParameter("Base Polylines", "B", "Base Polylines (Cells)", GH_ParamAccess.item);
+            pManager.AddNumberParameter("Factor", "F", "Normalized Genotype Factor (a Number between 0~1)", GH_ParamAccess.item, 0.5);
+        }
+
+        /// <summary>
+        /// Registers all the output parameters for this component.
+        /// </summary>
+        protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager)
+        {
+            pManager.AddCurveParameter("Pattern", "P", "Geometric Pattern", GH_ParamAccess.list);
+        }
+
+        /// <summary>
+        /// This is the method that actually does the work.
+        /// </summary>
+        /// <param name="DA">The DA object is used to retrieve from inputs and store in outputs.</param>
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            ArabesquePattern.Time tS = new ArabesquePattern.Time();
+            // When the shared time check fails the component only posts the warning and returns,
+            // so the output stays empty for this solve.
+            if (!tS.TimeChecking())
+            {
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, tS.GetMessage());
+                return;
+            }
+
+            // 01-Parameters
+            Curve[] B = new Curve[1];
+            double F = 0.5;
+
+            if (!DA.GetData(0, ref B[0])) { return; }
+            if (!DA.GetData(1, ref F)) { return; }
+
+            /// Methods
+            Polyline poly = new Polyline();
+            // The return value is ignored; if the curve is not a polyline, poly is left without
+            // usable segments and no arms are drawn.
+            B[0].TryGetPolyline(out poly);
+
+            List<Polyline> curveList = new List<Polyline>();
+
+            List<Line> LineList = new List<Line>();
+            List<Point3d> PointList = new List<Point3d>();
+
+            LineList.AddRange(poly.GetSegments());
+            // PointList is filled here but not read again in this method.
+            PointList.AddRange(poly.ToNurbsCurve().GrevillePoints());
+
+            Point3d centerPt = poly.CenterPoint();
+
+            // Creates the pattern
+            for (int i = 0; i < LineList.Count; i++)
+            {
+                Point3d[] genoPts = new Point3d[3];
+                // F is halved so the arm's start stays on the first half of the edge; with F = 0.5
+                // it sits a quarter of the way along.
+                genoPts[0] = LineList[i].PointAt(F / 2);
+                // The line runs from the edge midpoint to the centre, so 1 - F measures back from
+                // the midpoint: F = 0 gives the centre itself, and F = 1 gives the midpoint.
+                genoPts[1] = new Line(LineList[i].PointAt(0.5), centerPt).PointAt(1 - F);
+                genoPts[2] = centerPt;
+                curveList.Add(new Polyline(genoPts));
+            }
+
+            DA.SetDataList(0, curveList);
+        }
+
+        /// <summary>
+        /// The Exposure property controls where in the panel a component icon 
+        /// will appear. There are seven possible locations (primary to septenary), 
+        /// each of which can be combined with the GH_Exposure.obscure flag, which 
+        /// ensures the component will only be visible on panel dropdowns.
+        /// </summary>
+        public override GH_Exposure Exposure
+        {
+            get { return GH_Exposure.tertiary; }
+        }
+
+        /// <summary>
+        /// Provides an Icon for every component that will be visible in the User Interface.
+        /// Icons need to be 24x24 pixels.
+        /// You can add image files to your project resources and access them like this:
+        /// return Resources.IconForThisComponent;
+        /// </summary>
+        protected override System.Drawing.Bitmap Icon
+        {
+            get { return (Properties.Resources.PG_VI); }
+        }
+
+
+        /// <summary>
+        /// Gets the unique ID for this component. Do not change this ID after release.
+        /// </summary>
+        public override Guid ComponentGuid
+        {
+            get { return new Guid("bdfa3340-ca7f-4cef-a75f-c13853a6375f"); }
+        }
+    }
+}

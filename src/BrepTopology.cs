@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using Grasshopper;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
-using Grasshopper.Kernel.Special;
-using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 
 namespace Parakeet

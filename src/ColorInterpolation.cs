@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Grasshopper.Kernel;
-using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using System.Drawing;
 

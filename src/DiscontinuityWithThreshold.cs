@@ -3,11 +3,8 @@ using System.Drawing;
 using System.Collections.Generic;
 using ArabesquePattern;
 using Grasshopper.Kernel;
-using Grasshopper.GUI.Canvas;
 using Rhino;
 using Rhino.Geometry;
-using Grasshopper.Kernel.Types;
-using Rhino.Runtime;
 using Grasshopper.Kernel.Data;
 
 namespace Parakeet

@@ -5,7 +5,6 @@ using System.Drawing;
 using Rhino.Geometry;
 
 using Grasshopper.Kernel;
-using Grasshopper.Documentation;
 
 namespace Parakeet
 {

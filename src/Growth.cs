@@ -156,9 +156,6 @@ namespace Parakeet
                         count += 1;
                     }
                 }
-                // ln1 was already added to ln2 line by line above, so this second AddRange repeats
-                // each line of the round in the output.
-                ln2.AddRange(ln1);
                 // The end points of this round's lines become the only hunters of the next round;
                 // older hunters do not grow again.
                 FInd3.AddRange(newHunters(ln1, pts));

@@ -42,7 +42,7 @@ namespace Parakeet
         protected override void RegisterOutputParams(GH_OutputParamManager pManager)
         {
             pManager.AddPointParameter("Vertices", "V", "Brep Vertices as Points", GH_ParamAccess.list);
-            pManager.AddLineParameter("Edges", "E", "Brep edges as Lines", GH_ParamAccess.list);
+            pManager.AddCurveParameter("Edges", "E", "Brep edges as Curves", GH_ParamAccess.list);
             pManager.AddBrepParameter("Faces", "F", "Brep Faces as individual Surfaces", GH_ParamAccess.list);
             pManager.AddIntegerParameter("Point | Point Topology", "PP", "For each Point, Indices of Points connecting to it", GH_ParamAccess.tree);
             pManager.AddIntegerParameter("Point | Line Topology", "PL", "For each Point, Indices of Lines connecting to it", GH_ParamAccess.tree);
@@ -132,10 +132,9 @@ namespace Parakeet
             {
                 for (int j = 0; j < B01.Vertices.Count; j++)
                 {
-                    // Vertices and edge ends are matched by exact zero distance, with no
-                    // tolerance, so an end point that differs from its vertex by any rounding
-                    // error gets no match.
-                    if (B01.Edges[i].PointAtEnd.DistanceTo(V01[j]) == 0 || B01.Edges[i].PointAtStart.DistanceTo(V01[j]) == 0)
+                    // Vertices and edge ends are matched within a 0.01 tolerance, so an end point
+                    // that differs from its vertex by rounding still matches.
+                    if (B01.Edges[i].PointAtEnd.DistanceTo(V01[j]) < 0.01 || B01.Edges[i].PointAtStart.DistanceTo(V01[j]) < 0.01)
                     {
                         LP.Add(j, new GH_Path(i));
                     }
@@ -149,12 +148,12 @@ namespace Parakeet
                 for (int j = 0; j < B01.Edges.Count; j++)
                 {
                     // Two edges count as touching when any pair of their end points coincides
-                    // exactly. The i != j test leaves an edge out of its own list even when the
-                    // edge is closed.
-                    if ((B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtEnd) == 0
-                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtEnd) == 0
-                        || B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtStart) == 0
-                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtStart) == 0)
+                    // within 0.01. The i != j test leaves an edge out of its own list even when
+                    // the edge is closed.
+                    if ((B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtEnd) < 0.01
+                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtEnd) < 0.01
+                        || B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtStart) < 0.01
+                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtStart) < 0.01)
                         && i != j)
                     {
                         LL.Add(j, new GH_Path(i));
@@ -173,7 +172,7 @@ namespace Parakeet
                 {
                     // Each vertex gets its branch only when at least one edge end matches it, so a
                     // vertex with no match produces no branch at all.
-                    if (V01[i].DistanceTo(B01.Edges[j].PointAtEnd) == 0 || V01[i].DistanceTo(B01.Edges[j].PointAtStart) == 0)
+                    if (V01[i].DistanceTo(B01.Edges[j].PointAtEnd) < 0.01 || V01[i].DistanceTo(B01.Edges[j].PointAtStart) < 0.01)
                     {
                         PL.Add(j, new GH_Path(i));
                     }
@@ -191,14 +190,14 @@ namespace Parakeet
                 {
                     for (int k = 0; k < B01.Vertices.Count; k++)
                     {
-                        // This test leaves the vertex out of its own list. It compares against the
-                        // position in PL, which matches the vertex index only while every vertex
-                        // has a branch.
-                        if (k != i)
+                        // This test leaves the vertex out of its own list. The vertex index is
+                        // read from the path of branch i in PL, since a vertex with no edge has no
+                        // branch there.
+                        if (k != PL.Paths[i].Indices[0])
                         {
-                            if (B01.Edges[j].PointAtEnd.DistanceTo(V01[k]) == 0 || B01.Edges[j].PointAtStart.DistanceTo(V01[k]) == 0)
+                            if (B01.Edges[j].PointAtEnd.DistanceTo(V01[k]) < 0.01 || B01.Edges[j].PointAtStart.DistanceTo(V01[k]) < 0.01)
                             {
-                                PP.Add(k, new GH_Path(i));
+                                PP.Add(k, PL.Paths[i]);
                             }
                         }
                     }
@@ -212,13 +211,13 @@ namespace Parakeet
                 for (int j = 0; j < B01.Faces.Count; j++)
                 {
                     double u, v;
-                    // The vertex is projected onto each face and the relation is then tested at
-                    // the projected parameters, so a vertex that projects inside a face it does
-                    // not touch can also be listed.
+                    // The vertex is projected onto each face, and it counts only when the
+                    // projection lies within 0.01 of it, so a vertex that projects onto a face it
+                    // does not touch is not listed.
                     B01.Faces[j].ClosestPoint(V01[i], out u, out v);
                     // Boundary and Interior both count as touching here. FP below accepts only
                     // Boundary.
-                    if (B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Boundary || B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Interior)
+                    if (B01.Faces[j].PointAt(u, v).DistanceTo(V01[i]) < 0.01 && (B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Boundary || B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Interior))
                     {
                         PF.Add(j, new GH_Path(i));
                     }
@@ -233,9 +232,10 @@ namespace Parakeet
                 {
                     double u, v;
                     B01.Faces[i].ClosestPoint(V01[j], out u, out v);
-                    // Only Boundary counts here. A vertex whose projection lands strictly inside
-                    // the face is not listed, unlike in PF.
-                    if (B01.Faces[i].IsPointOnFace(u, v) == PointFaceRelation.Boundary)
+                    // Only Boundary counts here, for a vertex within 0.01 of its projection. A
+                    // vertex whose projection lands strictly inside the face is not listed, unlike
+                    // in PF.
+                    if (B01.Faces[i].PointAt(u, v).DistanceTo(V01[j]) < 0.01 && B01.Faces[i].IsPointOnFace(u, v) == PointFaceRelation.Boundary)
                     {
                         FP.Add(j, new GH_Path(i));
                     }

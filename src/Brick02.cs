@@ -247,7 +247,7 @@ namespace Parakeet
                         (
                         new Plane
                         (p.CenterPoint(), BaseSurface[0].NormalAt(CPU, CPV)), -1 * offd, 0.01, CurveOffsetCornerStyle.None
-                        )
+                        ) ?? new Curve[0]
                         );
 
                     if (OffsetCrvs1 != null)
@@ -276,7 +276,7 @@ namespace Parakeet
                         (
                         new Plane
                         (p.CenterPoint(), BaseSurface[0].NormalAt(CPU, CPV)), -1 * offd, 0.01, CurveOffsetCornerStyle.None
-                        )
+                        ) ?? new Curve[0]
                         );
 
                     if (OffsetCrvs2 != null)

@@ -66,7 +66,7 @@ namespace Parakeet
                 // closest point. The negative distance is expected to shrink the outline inward.
                 // Offset pieces are joined per brick, and a failed offset adds nothing for that
                 // brick.
-                if (D > 0) { foreach (var item in Bricks) { double A1, B1; S[0].ClosestPoint(item.CenterPoint(), out A1, out B1); Offsets.AddRange(item.ToPolylineCurve().Offset(new Plane(item.CenterPoint(), S[0].NormalAt(A1, B1)), -1 * D, 0.01, CurveOffsetCornerStyle.None)); O.AddRange(Curve.JoinCurves(Offsets)); Offsets.Clear(); } C = O; }
+                if (D > 0) { foreach (var item in Bricks) { double A1, B1; S[0].ClosestPoint(item.CenterPoint(), out A1, out B1); Offsets.AddRange(item.ToPolylineCurve().Offset(new Plane(item.CenterPoint(), S[0].NormalAt(A1, B1)), -1 * D, 0.01, CurveOffsetCornerStyle.None) ?? new Curve[0]); O.AddRange(Curve.JoinCurves(Offsets)); Offsets.Clear(); } C = O; }
                 else { foreach (var item in Bricks) { Output.Add(item.ToPolylineCurve()); } C = Output; }
             }
             DA.SetDataList(0, C);

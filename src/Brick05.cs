@@ -73,7 +73,7 @@ namespace Parakeet
                     }
                 // Every half brick is offset on its own, so a shared edge becomes a gap of 2 * D
                 // between neighbours.
-                if (D > 0) { foreach (var item in Bricks) { double A3, B3; S[0].ClosestPoint(item.CenterPoint(), out A3, out B3); Offsets.AddRange(item.ToPolylineCurve().Offset(new Plane(item.CenterPoint(), S[0].NormalAt(A3, B3)), -1 * D, 0.01, CurveOffsetCornerStyle.None)); O.AddRange(Curve.JoinCurves(Offsets)); Offsets.Clear(); } C = O; }
+                if (D > 0) { foreach (var item in Bricks) { double A3, B3; S[0].ClosestPoint(item.CenterPoint(), out A3, out B3); Offsets.AddRange(item.ToPolylineCurve().Offset(new Plane(item.CenterPoint(), S[0].NormalAt(A3, B3)), -1 * D, 0.01, CurveOffsetCornerStyle.None) ?? new Curve[0]); O.AddRange(Curve.JoinCurves(Offsets)); Offsets.Clear(); } C = O; }
                 else { foreach (var item in Bricks) { Output.Add(item.ToPolylineCurve()); } C = Output; }
             }
             DA.SetDataList(0, C);

@@ -262,7 +262,7 @@ namespace Parakeet
                     double u;
                     double v;
                     srfBase[0].ClosestPoint(div.CenterPoint(), out u, out v);
-                    Div1PlusU.AddRange(div.ToPolylineCurve().Offset(new Plane(div.CenterPoint(), srfBase[0].NormalAt(u, v)), -1 * distance, 0.01, CurveOffsetCornerStyle.None));
+                    Div1PlusU.AddRange(div.ToPolylineCurve().Offset(new Plane(div.CenterPoint(), srfBase[0].NormalAt(u, v)), -1 * distance, 0.01, CurveOffsetCornerStyle.None) ?? new Curve[0]);
                     // Offset can return several pieces; they are joined per brick, and the scratch
                     // list is cleared so pieces never leak into the next brick.
                     Div1PlusV.AddRange(Curve.JoinCurves(Div1PlusU));
@@ -287,7 +287,7 @@ namespace Parakeet
                     double u;
                     double v;
                     srfBase[0].ClosestPoint(div.CenterPoint(), out u, out v);
-                    Div1NegU.AddRange(div.ToPolylineCurve().Offset(new Plane(div.CenterPoint(), srfBase[0].NormalAt(u, v)), -1 * distance, 0.01, CurveOffsetCornerStyle.None));
+                    Div1NegU.AddRange(div.ToPolylineCurve().Offset(new Plane(div.CenterPoint(), srfBase[0].NormalAt(u, v)), -1 * distance, 0.01, CurveOffsetCornerStyle.None) ?? new Curve[0]);
                     Div1NegV.AddRange(Curve.JoinCurves(Div1NegU));
                     Div1NegU.Clear();
                 }

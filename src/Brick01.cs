@@ -70,9 +70,10 @@ namespace Parakeet
             if (!DA.GetData(2, ref vc)) return;
             if (!DA.GetData(3, ref offd)) return;
 
-            // A count of zero would lead to a division by zero in the grid step below. In that
-            // case, or with no surface, the output is set to an empty list.
-            if (uc == 0 || vc == 0 || BaseSurface[0] == null)
+            // A count of zero would lead to a division by zero in the grid step below, and a
+            // negative one to a step that never reaches 1. In either case, or with no surface, the
+            // output is set to an empty list.
+            if (uc <= 0 || vc <= 0 || BaseSurface[0] == null)
             {
                 DA.SetDataList(0, B);
                 return;
@@ -91,15 +92,15 @@ namespace Parakeet
             BaseSurface[0].SetDomain(0, U);
             BaseSurface[0].SetDomain(1, V);
 
-            // The array has one extra slot in each direction. The 1.001 bound lets the last sample
-            // land on 1.0 despite floating-point drift, giving uc+1 by vc+1 points. For example,
-            // uc = 4 samples u at 0, 0.25, 0.5, 0.75 and 1.
+            // The array has one extra slot in each direction. The bound half a step past 1 lets
+            // the last sample land on 1.0 despite floating-point drift, giving uc+1 by vc+1
+            // points. For example, uc = 4 samples u at 0, 0.25, 0.5, 0.75 and 1.
             Point3d[,] BasePts = new Point3d[uc + 2, vc + 2];
             int counter01 = 0;
-            for (double i = 0; i < 1.001; i = i + 1.0 / uc)
+            for (double i = 0; i < 1 + 0.5 / uc; i = i + 1.0 / uc)
             {
                 int counter02 = 0;
-                for (double j = 0; j < 1.001; j = j + 1.0 / vc)
+                for (double j = 0; j < 1 + 0.5 / vc; j = j + 1.0 / vc)
                 {
                     BasePts[counter01, counter02] = BaseSurface[0].PointAt(i, j);
                     counter02++;

@@ -71,9 +71,10 @@ namespace Parakeet
             if (!DA.GetData(2, ref vc)) return;
             if (!DA.GetData(3, ref offd)) return;
 
-            // Zero counts would make the grid step 1/uc or 1/vc divide by zero. In that case, or
-            // with no surface, both outputs are set to empty lists.
-            if (uc == 0 || vc == 0 || BaseSurface[0] == null)
+            // Zero counts would make the grid step 1/uc or 1/vc divide by zero, and negative ones
+            // would step away from 1. In either case, or with no surface, both outputs are set to
+            // empty lists.
+            if (uc <= 0 || vc <= 0 || BaseSurface[0] == null)
             {
                 DA.SetDataList(0, B1);
                 DA.SetDataList(1, B2);
@@ -100,15 +101,15 @@ namespace Parakeet
             BaseSurface[0].SetDomain(0, U);
             BaseSurface[0].SetDomain(1, V);
 
-            // The 1.001 bound includes the parameter 1.0 despite accumulated rounding, filling
-            // uc+1 by vc+1 of the padded array.
+            // The bound half a step past 1 includes the parameter 1.0 despite accumulated
+            // rounding, filling uc+1 by vc+1 of the padded array.
             Point3d[,] BasePts = new Point3d[uc + 2, vc + 2];
 
             int counter01 = 0;
-            for (double i = 0; i < 1.001; i = i + 1.0 / uc)
+            for (double i = 0; i < 1 + 0.5 / uc; i = i + 1.0 / uc)
             {
                 int counter02 = 0;
-                for (double j = 0; j < 1.001; j = j + 1.0 / vc)
+                for (double j = 0; j < 1 + 0.5 / vc; j = j + 1.0 / vc)
                 {
                     BasePts[counter01, counter02] = BaseSurface[0].PointAt(i, j);
                     counter02++;

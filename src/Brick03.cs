@@ -30,9 +30,10 @@ namespace Parakeet
             if (!DA.GetData(1, ref U)) return;
             if (!DA.GetData(2, ref V)) return;
             if (!DA.GetData(3, ref D)) return;
-            // A zero count would make 1.0 / U infinite in the sampling loops, so zero counts or a
-            // missing surface skip generation and output an empty list.
-            if (!(U == 0 || V == 0 || S[0] == null))
+            // A zero count would make 1.0 / U infinite in the sampling loops and a negative one
+            // would step away from 1, so such counts or a missing surface skip generation and
+            // output an empty list.
+            if (!(U <= 0 || V <= 0 || S[0] == null))
             {
                 Interval U_dom = new Interval(0, 1), V_dom = new Interval(0, 1);
                 List<Polyline> Bricks = new List<Polyline>() { };
@@ -40,17 +41,16 @@ namespace Parakeet
                 // Reparameterizing to 0..1 lets the sampling steps below run as fractions of the
                 // domain. This changes the input surface instance itself.
                 S[0].SetDomain(0, U_dom); S[0].SetDomain(1, V_dom);
-                // The extra slot per direction absorbs one additional sample when floating-point
-                // accumulation of 1.0 / U stays just under 1.001. For U = 8 there are normally 9
-                // samples (u = 0 .. 1) in a 10-wide array.
+                // The array has one slot per direction beyond the U + 1 samples (u = 0 .. 1). For
+                // U = 8 there are 9 samples in a 10-wide array.
                 Point3d[,] P = new Point3d[U + 2, V + 2];
                 int I = 0;
-                // The 1.001 bound keeps the last parameter near 1 despite rounding in the repeated
-                // additions.
-                for (double u = 0; u < 1.001; u += 1.0 / U)
+                // The bound half a step past 1 keeps the last parameter near 1 despite rounding in
+                // the repeated additions.
+                for (double u = 0; u < 1 + 0.5 / U; u += 1.0 / U)
                 {
                     int J = 0;
-                    for (double v = 0; v < 1.001; v += 1.0 / V) { P[I, J] = S[0].PointAt(u, v); J++; }
+                    for (double v = 0; v < 1 + 0.5 / V; v += 1.0 / V) { P[I, J] = S[0].PointAt(u, v); J++; }
                     I++;
                 }
                 Point3d[] A = new Point3d[5];

@@ -28,7 +28,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref U)) return;
             if (!DA.GetData(2, ref V)) return;
             if (!DA.GetData(3, ref D)) return;
-            if (!(U == 0 || V == 0 || S[0] == null))
+            if (!(U <= 0 || V <= 0 || S[0] == null))
             {
                 Interval U_dom = new Interval(0, 1), V_dom = new Interval(0, 1);
                 List<Polyline> Bricks = new List<Polyline>() { };
@@ -36,10 +36,10 @@ namespace Parakeet
                 S[0].SetDomain(0, U_dom); S[0].SetDomain(1, V_dom);
                 Point3d[,] P = new Point3d[U + 2, V + 2];
                 int I = 0;
-                for (double u = 0; u < 1.001; u += 1.0 / U)
+                for (double u = 0; u < 1 + 0.5 / U; u += 1.0 / U)
                 {
                     int J = 0;
-                    for (double v = 0; v < 1.001; v += 1.0 / V) { P[I, J] = S[0].PointAt(u, v); J++; }
+                    for (double v = 0; v < 1 + 0.5 / V; v += 1.0 / V) { P[I, J] = S[0].PointAt(u, v); J++; }
                     I++;
                 }
                 Point3d[] A1 = new Point3d[5];

@@ -82,17 +82,16 @@ namespace Parakeet
             srfBase[0].SetDomain(0, domU);
             srfBase[0].SetDomain(1, domV);
 
-            // The grid is indexed [u step, v step]; each loop below runs U+1 (or V+1) times, so
-            // the extra row and column of slack absorbs one more step if floating sums land just
-            // under the bound.
+            // The grid is indexed [u step, v step]; each loop below runs U+1 (or V+1) times, and
+            // the array keeps one extra row and column of slack.
             Point3d[,] basePts = new Point3d[U + 2, V + 2];
             int i = 0;
-            // The 1.001 bound keeps the last sample at u = 1 despite rounding in the repeated 1.0
-            // / U sums; with U = 20 that gives 21 samples, indices 0 to 20.
-            for (double u = 0; u < 1.001; u += 1.0 / U)
+            // The bound half a step past 1 keeps the last sample at u = 1 despite rounding in the
+            // repeated 1.0 / U sums; with U = 20 that gives 21 samples, indices 0 to 20.
+            for (double u = 0; u < 1 + 0.5 / U; u += 1.0 / U)
             {
                 int j = 0;
-                for (double v = 0; v < 1.001; v += 1.0 / V)
+                for (double v = 0; v < 1 + 0.5 / V; v += 1.0 / V)
                 {
                     basePts[i, j] = srfBase[0].PointAt(u, v);
                     j++;

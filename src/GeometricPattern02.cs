@@ -78,9 +78,9 @@ namespace Parakeet
 
 
             Polyline CellPLYAli = new Polyline();
-            // The cell must be convertible to a polyline; the segments and center below come from
-            // this polyline.
-            Cell[0].TryGetPolyline(out CellPLYAli);
+            // The cell must be convertible to a polyline, else a warning ends the solve; the
+            // segments and center below come from this polyline.
+            if (!Cell[0].TryGetPolyline(out CellPLYAli)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Polyline> BasePattern2cellPly = new List<Polyline>();
             List<Line> CellLines = new List<Line>();

@@ -59,9 +59,8 @@ namespace Parakeet
 
             /// Methods
             Polyline poly = new Polyline();
-            // The return value is ignored; if the curve is not a polyline, poly is left without
-            // usable segments and no arms are drawn.
-            B[0].TryGetPolyline(out poly);
+            // A curve that is not a polyline gets a warning and no arms.
+            if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Polyline> curveList = new List<Polyline>();
 

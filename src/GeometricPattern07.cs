@@ -57,9 +57,8 @@ namespace Parakeet
 
             /// Methods
             Polyline poly = new Polyline();
-            // The return value is ignored; a curve that is not a polyline gives no segments and an
-            // empty output.
-            B[0].TryGetPolyline(out poly);
+            // A curve that is not a polyline gets a warning and no output.
+            if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Polyline> curveList = new List<Polyline>();
 

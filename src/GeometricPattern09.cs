@@ -59,7 +59,7 @@ namespace Parakeet
 
             /// Methods
             Polyline poly = new Polyline();
-            B[0].TryGetPolyline(out poly);
+            if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             // Checks the number of edges
             List<Line> LineList = new List<Line>();

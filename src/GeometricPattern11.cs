@@ -58,7 +58,7 @@ namespace Parakeet
 
             /// Methods
             Polyline poly = new Polyline();
-            B[0].TryGetPolyline(out poly);
+            if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Point3d> PointList = new List<Point3d>();
             List<Vector3d> firstvecList = new List<Vector3d>();

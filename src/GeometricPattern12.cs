@@ -60,7 +60,7 @@ namespace Parakeet
 
             /// Methods
             Polyline poly = new Polyline();
-            B[0].TryGetPolyline(out poly);
+            if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             Point3d centerPt = poly.CenterPoint();
 

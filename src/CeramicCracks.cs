@@ -123,7 +123,9 @@ namespace Parakeet
                         var splittingCrv = Curve.CreateControlPointCurve(pts, 3);
                         var other = new[] { splittingCrv };
                         var split = baseB[l].Faces[0].Split(other, 0.01);
-                        for (int o = 0; o < split.Faces.Count; o++) localB.Add(split.Faces.ExtractFace(o));
+                        // A piece the crack fails to split is kept as it is.
+                        if (split == null) localB.Add(baseB[l]);
+                        else for (int o = 0; o < split.Faces.Count; o++) localB.Add(split.Faces.ExtractFace(o));
                     }
                     else localB.Add(baseB[l]);
                 }

@@ -258,16 +258,17 @@ namespace Parakeet
 
                 foreach (Line ln in trueLines)
                 {
-                    // Midpoints are snapped to a 0.01 grid so that a segment shared by two
-                    // triangles hashes to the same key and is kept only once.
-                    if (trueCumhash.Add(DigitizePoint(ln.PointAt(0.5), 0.01)))
+                    // Midpoints are snapped to a grid of 0.01 times Size so that a segment shared
+                    // by two triangles hashes to the same key and is kept only once.
+                    if (trueCumhash.Add(DigitizePoint(ln.PointAt(0.5), 0.01 * Math.Abs(rootSize))))
                         allLines_container.Add(ln.ToNurbsCurve());
                 }
 
                 Mesh msh = new Mesh();
                 // Builds faces from the deduplicated edge network with at most 5 sides per face.
                 // Each face is read as A, B, C, D, so triangular faces repeat C as D.
-                msh = Mesh.CreateFromLines(allLines_container.ToArray(), 5, 0.01);
+                msh = Mesh.CreateFromLines(allLines_container.ToArray(), 5, 0.01 * Math.Abs(rootSize));
+                if (msh == null) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Mesh Could Not Be Created from the Tiles"); return; }
                 var mthMeshPts = msh.Vertices;
 
                 foreach (MeshFace mMFace in msh.Faces)

@@ -71,9 +71,9 @@ namespace Parakeet
             if (!DA.GetData(0, ref Fi)) return;
 
             List<string> lstFonts = new List<string>();
-            // The collection is rebuilt on every solve. Fonts installed or removed between solves
-            // show up on the next run.
-            System.Drawing.Text.InstalledFontCollection installedFontCollection = new System.Drawing.Text.InstalledFontCollection();
+            // The collection is rebuilt on every solve and disposed at its end. Fonts installed or
+            // removed between solves show up on the next run.
+            using System.Drawing.Text.InstalledFontCollection installedFontCollection = new System.Drawing.Text.InstalledFontCollection();
 
             // Get the array of FontFamily objects.
             foreach (System.Drawing.FontFamily ff in installedFontCollection.Families)

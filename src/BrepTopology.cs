@@ -108,16 +108,6 @@ namespace Parakeet
             }
             DA.SetDataList(2, F01);
 
-            var PP01 = new DataTree<int>();
-            var PL01 = new DataTree<int>();
-            var PF01 = new DataTree<int>();
-            var LP01 = new DataTree<int>();
-            var LL01 = new DataTree<int>();
-            var LF01 = new DataTree<int>();
-            var FP01 = new DataTree<int>();
-            var FL01 = new DataTree<int>();
-            var FF01 = new DataTree<int>();
-
             var LF = new DataTree<int>();
             for (int i = 0; i < B01.Edges.Count; i++)
             {
@@ -125,7 +115,6 @@ namespace Parakeet
                 // that edge i borders.
                 LF.AddRange(B01.Edges[i].AdjacentFaces(), new GH_Path(i));
             }
-            LF01 = LF;
 
             var LP = new DataTree<int>();
             for (int i = 0; i < B01.Edges.Count; i++)
@@ -140,7 +129,6 @@ namespace Parakeet
                     }
                 }
             }
-            LP01 = LP;
 
             var LL = new DataTree<int>();
             for (int i = 0; i < B01.Edges.Count; i++)
@@ -160,7 +148,6 @@ namespace Parakeet
                     }
                 }
             }
-            LL01 = LL;
             
 
 
@@ -178,7 +165,6 @@ namespace Parakeet
                     }
                 }
             }
-            PL01 = PL;
 
             var PP = new DataTree<int>();
             // Neighbours are found through the shared edges in PL, so a vertex that two edges
@@ -203,7 +189,6 @@ namespace Parakeet
                     }
                 }
             }
-            PP01 = PP;
 
             var PF = new DataTree<int>();
             for (int i = 0; i < B01.Vertices.Count; i++)
@@ -223,7 +208,6 @@ namespace Parakeet
                     }
                 }
             }
-            PF01 = PF;
 
             var FP = new DataTree<int>();
             for (int i = 0; i < B01.Faces.Count; i++)
@@ -241,34 +225,31 @@ namespace Parakeet
                     }
                 }
             }
-            FP01 = FP;
 
             var FL = new DataTree<int>();
             for (int i=0; i<B01.Faces.Count; i++)
             {
                 FL.AddRange(B01.Faces[i].AdjacentEdges(), new GH_Path(i));
             }
-            FL01 = FL;
 
             var FF = new DataTree<int>();
             for (int i = 0; i < B01.Faces.Count; i++)
             {
                 FF.AddRange(B01.Faces[i].AdjacentFaces(), new GH_Path(i));
             }
-            FF01 = FF;
 
 
             // The output indices 3 to 11 must follow the order of RegisterOutputParams: PP, PL,
             // PF, LP, LL, LF, FP, FL, FF.
-            DA.SetDataTree(3, PP01);
-            DA.SetDataTree(4, PL01);
-            DA.SetDataTree(5, PF01);
-            DA.SetDataTree(6, LP01);
-            DA.SetDataTree(7, LL01);
-            DA.SetDataTree(8, LF01);
-            DA.SetDataTree(9, FP01);
-            DA.SetDataTree(10, FL01);
-            DA.SetDataTree(11, FF01);
+            DA.SetDataTree(3, PP);
+            DA.SetDataTree(4, PL);
+            DA.SetDataTree(5, PF);
+            DA.SetDataTree(6, LP);
+            DA.SetDataTree(7, LL);
+            DA.SetDataTree(8, LF);
+            DA.SetDataTree(9, FP);
+            DA.SetDataTree(10, FL);
+            DA.SetDataTree(11, FF);
 
         }
 

@@ -72,58 +72,58 @@ namespace Parakeet
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, TC.GetMessage());
                 return;
             }
-                Brep B01 = new Brep();
-            if (!DA.GetData(0, ref B01)) return;
+                Brep brep = new Brep();
+            if (!DA.GetData(0, ref brep)) return;
 
             // Culling runs before any index is read, so the vertex, edge and face indices in every
             // output tree refer to the culled Brep.
-            B01.CullUnused2dCurves();
-            B01.CullUnused3dCurves();
-            B01.CullUnusedEdges();
-            B01.CullUnusedFaces();
-            B01.CullUnusedLoops();
-            B01.CullUnusedSurfaces();
-            B01.CullUnusedTrims();
-            B01.CullUnusedVertices();
+            brep.CullUnused2dCurves();
+            brep.CullUnused3dCurves();
+            brep.CullUnusedEdges();
+            brep.CullUnusedFaces();
+            brep.CullUnusedLoops();
+            brep.CullUnusedSurfaces();
+            brep.CullUnusedTrims();
+            brep.CullUnusedVertices();
 
-            List<Point3d> V01 = new List<Point3d>();
-            // V01 follows the order of B01.Vertices, and the index loops below that run to
-            // B01.Vertices.Count rely on that.
-            foreach (Point3d v0 in B01.DuplicateVertices())
+            List<Point3d> vertices = new List<Point3d>();
+            // The vertices list follows the order of brep.Vertices, and the index loops below that
+            // run to brep.Vertices.Count rely on that.
+            foreach (Point3d vertex in brep.DuplicateVertices())
             {
-                V01.Add(v0);
+                vertices.Add(vertex);
             }
-            DA.SetDataList(0, V01);
+            DA.SetDataList(0, vertices);
 
-            List<Curve> E01 = new List<Curve>();
-            E01.AddRange(B01.DuplicateEdgeCurves());
-            DA.SetDataList(1, E01);
+            List<Curve> edges = new List<Curve>();
+            edges.AddRange(brep.DuplicateEdgeCurves());
+            DA.SetDataList(1, edges);
 
-            List<Brep> F01 = new List<Brep>();
-            foreach( BrepFace f0 in B01.Faces)
+            List<Brep> faces = new List<Brep>();
+            foreach( BrepFace face in brep.Faces)
             {
                 // Each face is duplicated with its trims, so the outputs are trimmed single-face
                 // Breps rather than the untrimmed underlying surfaces.
-                F01.Add(f0.DuplicateFace(true));
+                faces.Add(face.DuplicateFace(true));
             }
-            DA.SetDataList(2, F01);
+            DA.SetDataList(2, faces);
 
             var LF = new DataTree<int>();
-            for (int i = 0; i < B01.Edges.Count; i++)
+            for (int i = 0; i < brep.Edges.Count; i++)
             {
                 // The branch path is the edge index, so branch {i} of LF holds the face indices
                 // that edge i borders.
-                LF.AddRange(B01.Edges[i].AdjacentFaces(), new GH_Path(i));
+                LF.AddRange(brep.Edges[i].AdjacentFaces(), new GH_Path(i));
             }
 
             var LP = new DataTree<int>();
-            for (int i = 0; i < B01.Edges.Count; i++)
+            for (int i = 0; i < brep.Edges.Count; i++)
             {
-                for (int j = 0; j < B01.Vertices.Count; j++)
+                for (int j = 0; j < brep.Vertices.Count; j++)
                 {
                     // Vertices and edge ends are matched within a 0.01 tolerance, so an end point
                     // that differs from its vertex by rounding still matches.
-                    if (B01.Edges[i].PointAtEnd.DistanceTo(V01[j]) < 0.01 || B01.Edges[i].PointAtStart.DistanceTo(V01[j]) < 0.01)
+                    if (brep.Edges[i].PointAtEnd.DistanceTo(vertices[j]) < 0.01 || brep.Edges[i].PointAtStart.DistanceTo(vertices[j]) < 0.01)
                     {
                         LP.Add(j, new GH_Path(i));
                     }
@@ -131,17 +131,17 @@ namespace Parakeet
             }
 
             var LL = new DataTree<int>();
-            for (int i = 0; i < B01.Edges.Count; i++)
+            for (int i = 0; i < brep.Edges.Count; i++)
             {
-                for (int j = 0; j < B01.Edges.Count; j++)
+                for (int j = 0; j < brep.Edges.Count; j++)
                 {
                     // Two edges count as touching when any pair of their end points coincides
                     // within 0.01. The i != j test leaves an edge out of its own list even when
                     // the edge is closed.
-                    if ((B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtEnd) < 0.01
-                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtEnd) < 0.01
-                        || B01.Edges[i].PointAtEnd.DistanceTo(B01.Edges[j].PointAtStart) < 0.01
-                        || B01.Edges[i].PointAtStart.DistanceTo(B01.Edges[j].PointAtStart) < 0.01)
+                    if ((brep.Edges[i].PointAtEnd.DistanceTo(brep.Edges[j].PointAtEnd) < 0.01
+                        || brep.Edges[i].PointAtStart.DistanceTo(brep.Edges[j].PointAtEnd) < 0.01
+                        || brep.Edges[i].PointAtEnd.DistanceTo(brep.Edges[j].PointAtStart) < 0.01
+                        || brep.Edges[i].PointAtStart.DistanceTo(brep.Edges[j].PointAtStart) < 0.01)
                         && i != j)
                     {
                         LL.Add(j, new GH_Path(i));
@@ -153,13 +153,13 @@ namespace Parakeet
 
            
             var PL = new DataTree<int>();
-            for (int i = 0; i < V01.Count; i++)
+            for (int i = 0; i < vertices.Count; i++)
             {
-                for (int j = 0; j < B01.Edges.Count; j++)
+                for (int j = 0; j < brep.Edges.Count; j++)
                 {
                     // Each vertex gets its branch only when at least one edge end matches it, so a
                     // vertex with no match produces no branch at all.
-                    if (V01[i].DistanceTo(B01.Edges[j].PointAtEnd) < 0.01 || V01[i].DistanceTo(B01.Edges[j].PointAtStart) < 0.01)
+                    if (vertices[i].DistanceTo(brep.Edges[j].PointAtEnd) < 0.01 || vertices[i].DistanceTo(brep.Edges[j].PointAtStart) < 0.01)
                     {
                         PL.Add(j, new GH_Path(i));
                     }
@@ -174,14 +174,14 @@ namespace Parakeet
             {
                 foreach (int j in PL.Branch(i))
                 {
-                    for (int k = 0; k < B01.Vertices.Count; k++)
+                    for (int k = 0; k < brep.Vertices.Count; k++)
                     {
                         // This test leaves the vertex out of its own list. The vertex index is
                         // read from the path of branch i in PL, since a vertex with no edge has no
                         // branch there.
                         if (k != PL.Paths[i].Indices[0])
                         {
-                            if (B01.Edges[j].PointAtEnd.DistanceTo(V01[k]) < 0.01 || B01.Edges[j].PointAtStart.DistanceTo(V01[k]) < 0.01)
+                            if (brep.Edges[j].PointAtEnd.DistanceTo(vertices[k]) < 0.01 || brep.Edges[j].PointAtStart.DistanceTo(vertices[k]) < 0.01)
                             {
                                 PP.Add(k, PL.Paths[i]);
                             }
@@ -191,18 +191,18 @@ namespace Parakeet
             }
 
             var PF = new DataTree<int>();
-            for (int i = 0; i < B01.Vertices.Count; i++)
+            for (int i = 0; i < brep.Vertices.Count; i++)
             {
-                for (int j = 0; j < B01.Faces.Count; j++)
+                for (int j = 0; j < brep.Faces.Count; j++)
                 {
                     double u, v;
                     // The vertex is projected onto each face, and it counts only when the
                     // projection lies within 0.01 of it, so a vertex that projects onto a face it
                     // does not touch is not listed.
-                    B01.Faces[j].ClosestPoint(V01[i], out u, out v);
+                    brep.Faces[j].ClosestPoint(vertices[i], out u, out v);
                     // Boundary and Interior both count as touching here. FP below accepts only
                     // Boundary.
-                    if (B01.Faces[j].PointAt(u, v).DistanceTo(V01[i]) < 0.01 && (B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Boundary || B01.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Interior))
+                    if (brep.Faces[j].PointAt(u, v).DistanceTo(vertices[i]) < 0.01 && (brep.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Boundary || brep.Faces[j].IsPointOnFace(u, v) == PointFaceRelation.Interior))
                     {
                         PF.Add(j, new GH_Path(i));
                     }
@@ -210,16 +210,16 @@ namespace Parakeet
             }
 
             var FP = new DataTree<int>();
-            for (int i = 0; i < B01.Faces.Count; i++)
+            for (int i = 0; i < brep.Faces.Count; i++)
             {
-                for (int j = 0; j < B01.Vertices.Count; j++)
+                for (int j = 0; j < brep.Vertices.Count; j++)
                 {
                     double u, v;
-                    B01.Faces[i].ClosestPoint(V01[j], out u, out v);
+                    brep.Faces[i].ClosestPoint(vertices[j], out u, out v);
                     // Only Boundary counts here, for a vertex within 0.01 of its projection. A
                     // vertex whose projection lands strictly inside the face is not listed, unlike
                     // in PF.
-                    if (B01.Faces[i].PointAt(u, v).DistanceTo(V01[j]) < 0.01 && B01.Faces[i].IsPointOnFace(u, v) == PointFaceRelation.Boundary)
+                    if (brep.Faces[i].PointAt(u, v).DistanceTo(vertices[j]) < 0.01 && brep.Faces[i].IsPointOnFace(u, v) == PointFaceRelation.Boundary)
                     {
                         FP.Add(j, new GH_Path(i));
                     }
@@ -227,15 +227,15 @@ namespace Parakeet
             }
 
             var FL = new DataTree<int>();
-            for (int i=0; i<B01.Faces.Count; i++)
+            for (int i=0; i<brep.Faces.Count; i++)
             {
-                FL.AddRange(B01.Faces[i].AdjacentEdges(), new GH_Path(i));
+                FL.AddRange(brep.Faces[i].AdjacentEdges(), new GH_Path(i));
             }
 
             var FF = new DataTree<int>();
-            for (int i = 0; i < B01.Faces.Count; i++)
+            for (int i = 0; i < brep.Faces.Count; i++)
             {
-                FF.AddRange(B01.Faces[i].AdjacentFaces(), new GH_Path(i));
+                FF.AddRange(brep.Faces[i].AdjacentFaces(), new GH_Path(i));
             }
 
 

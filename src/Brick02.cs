@@ -93,9 +93,6 @@ namespace Parakeet
             List<Curve> OffsetCrvs1 = new List<Curve>();
             List<Curve> OffsetCrvs2 = new List<Curve>();
 
-            List<Curve> B01 = new List<Curve>();
-            List<Curve> B02 = new List<Curve>();
-
             // The domains are set to 0..1 so the grid steps are fractions of the surface. This
             // changes the domain of the surface object passed in.
             BaseSurface[0].SetDomain(0, U);

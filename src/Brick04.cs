@@ -107,7 +107,7 @@ namespace Parakeet
                     foreach (var item in Bricks1) {double A1, B1;S[0].ClosestPoint(item.CenterPoint(), out A1, out B1);Offsets1.AddRange(item.ToPolylineCurve().Offset(new Plane(item.CenterPoint(), S[0].NormalAt(A1, B1)), -1 * D, 0.01, CurveOffsetCornerStyle.None) ?? new Curve[0]);O1.AddRange(Curve.JoinCurves(Offsets1));Offsets1.Clear(); }
                     C1 = O1;
                 }
-                else { foreach (var item in Bricks) { Output.Add(item.ToPolylineCurve()); } C = Output; foreach (var item in Bricks1) { Output1.Add(item.ToPolylineCurve()); } C = Output; C1 = Output1; }
+                else { foreach (var item in Bricks) { Output.Add(item.ToPolylineCurve()); } foreach (var item in Bricks1) { Output1.Add(item.ToPolylineCurve()); } C = Output; C1 = Output1; }
             }
             DA.SetDataList(0, C);
             DA.SetDataList(1, C1);

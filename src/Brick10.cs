@@ -51,8 +51,8 @@ namespace Parakeet
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, Time.GetMessage());
                 return;
             }
-            List<Curve> BricksDiv1 = new List<Curve>();
-            List<Curve> BricksDiv2 = new List<Curve>();
+            List<Curve> BricksDiv1;
+            List<Curve> BricksDiv2;
             Surface[] srfBase = new Surface[1];
             int U = 10;
             int V = 10;

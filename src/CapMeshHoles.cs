@@ -32,7 +32,6 @@ namespace Parakeet
             }
             var meshList = new List<Mesh>();
             var cappedMesh = new List<Mesh>();
-            var outMesh = new List<Mesh>();
             if (!DA.GetDataList(0, meshList)) return;
 
             // Every mesh goes through regardless of whether it has naked edges; an empty input
@@ -44,8 +43,7 @@ namespace Parakeet
                 cMesh.FillHoles();
                 cappedMesh.Add(cMesh);
             }
-            outMesh = cappedMesh;
-            DA.SetDataList(0, outMesh);
+            DA.SetDataList(0, cappedMesh);
         }
         protected override System.Drawing.Bitmap Icon =>
              Properties.Resources._00_CapMesh;

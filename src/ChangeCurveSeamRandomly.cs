@@ -31,7 +31,6 @@ namespace Parakeet
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, Time.GetMessage());
                 return;
             }
-            var inCurves = new List<Curve>();
             var sCurves = new List<Curve>();
             int infSeed = 20;
             if (!DA.GetDataList(0, sCurves)) return;
@@ -57,8 +56,7 @@ namespace Parakeet
                 sCurve.ChangeClosedCurveSeam(newPar);
                 rCurves.Add(sCurve);
             }
-            inCurves = rCurves;
-            DA.SetDataList(0, inCurves);
+            DA.SetDataList(0, rCurves);
         }
         protected override System.Drawing.Bitmap Icon =>
              Properties.Resources.seam;

@@ -44,9 +44,7 @@ namespace Parakeet
         if (!DA.GetDataList(0, ptsPTS)) return;
         if (!DA.GetDataList(1, ptsCLD)) return;
         if (!DA.GetData(2, ref num)) return;
-        var indsOP = new List<List<int>>();
-        var ptsOp = new List<List<Point3d>>();
-        ClosestPoints(ptsPTS, ptsCLD, num, out ptsOp, out indsOP);
+        ClosestPoints(ptsPTS, ptsCLD, num, out var ptsOp, out var indsOP);
 
         var dataPts = new DataTree<Point3d>();
 

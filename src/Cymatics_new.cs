@@ -38,18 +38,15 @@ namespace Parakeet
       int M = 1;
       double Length = 100;
       double Tol = 0.01;
-      Mesh mesh = new Mesh();
       if (!DA.GetData(0, ref N)) { return; }
       if (!DA.GetData(1, ref M)) { return; }
       if (!DA.GetData(2, ref Length)) { return; }
       if (!DA.GetData(3, ref Tol)) { return; }
-      List<Polyline> pll = new List<Polyline>();
       // Zero or negative N, M or Length produce no output at all.
       if (N > 0 && M > 0 && Length > 0)
       {
         List<Point3d> pts = new List<Point3d>();
         int uc = 20;
-        int vc = uc;
         double dl = 1.0 / uc;
         int si = 0;
         for (double u = -0.5; u < 0.5; u += dl)
@@ -63,7 +60,7 @@ namespace Parakeet
           }
         }
         // The height field samples a 20 by 20 grid over u and v in [-0.5, 0.5); si counts the rows
-        // so the surface is built as si by si points, which holds only while uc equals vc.
+        // so the surface is built as si by si points, as both loops take the same step dl.
         Brep brp = NurbsSurface.CreateFromPoints(pts, si, si, 3, 3).ToBrep();
         Brep plate = NurbsSurface.CreateFromCorners(Point3d.Origin + new Vector3d(-Length * 0.5, -Length * 0.5, 0), Point3d.Origin + new Vector3d(Length * 0.5, -Length * 0.5, 0), Point3d.Origin + new Vector3d(Length * 0.5, Length * 0.5, 0), Point3d.Origin + new Vector3d(-Length * 0.5, Length * 0.5, 0)).ToBrep();
         Curve[] inter;

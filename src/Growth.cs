@@ -248,7 +248,6 @@ namespace Parakeet
         {
             //process check close points directed to all the points in the list
             List<Line> shortLstLn = new List<Line>();
-            List<Line> LstLn = new List<Line>();
             List<double> disP = new List<double>();
             List<int> Indx = new List<int>();
             List<Point3d> FilteredList = new List<Point3d>();
@@ -268,8 +267,6 @@ namespace Parakeet
             //another loop to create the correct lines
             double[] arrDB;
             int[] arrInt;
-            arrDB = new double[disP.Count];
-            arrInt = new int[Indx.Count];
             arrDB = disP.ToArray();
             arrInt = Indx.ToArray();
             // Sorts distances and carries the positions along, so arrInt lists FilteredList

@@ -120,8 +120,7 @@ namespace Parakeet
 
                 foreach (Polyline pg in finalpoly)
                 {
-                    Line[] ln = new Line[2];
-                    ln = pg.GetSegments();
+                    Line[] ln = pg.GetSegments();
                     Point3d[] ps = new Point3d[3];
                     Point3d[] newPs = new Point3d[3];
 
@@ -151,8 +150,7 @@ namespace Parakeet
 
                     for (int k = 0; k < list_vessel.Count; k++)
                     {
-                        Line[] ln = new Line[2];
-                        ln = list_vessel[k].GetSegments();
+                        Line[] ln = list_vessel[k].GetSegments();
 
                         Vector3d vecA = ln[0].To - ln[0].From;
                         Vector3d vecB = ln[1].From - ln[1].To;
@@ -165,13 +163,11 @@ namespace Parakeet
 
                         if (crossAngle < (1 * Math.PI / 3))
                         {
-                            Line[] newLn = new Line[2];
-                            Point3d src = ln[0].To;
                             Point3d[] ps = new Point3d[3];
                             Point3d[] newPs = new Point3d[3];
 
 
-                            Point3d interPt = phi(ln[0].From, src);
+                            Point3d interPt = phi(ln[0].From, ln[0].To);
 
                             ps[0] = interPt;
                             ps[1] = ln[1].To;
@@ -186,7 +182,6 @@ namespace Parakeet
                         }
                         else
                         {
-                            Line[] newLn = new Line[2];
                             Point3d[] ps = new Point3d[3];
                             Point3d[] newPs = new Point3d[3];
                             Point3d[] newPs2 = new Point3d[3];
@@ -264,10 +259,9 @@ namespace Parakeet
                         allLines_container.Add(ln.ToNurbsCurve());
                 }
 
-                Mesh msh = new Mesh();
                 // Builds faces from the deduplicated edge network with at most 5 sides per face.
                 // Each face is read as A, B, C, D, so triangular faces repeat C as D.
-                msh = Mesh.CreateFromLines(allLines_container.ToArray(), 5, 0.01 * Math.Abs(rootSize));
+                Mesh msh = Mesh.CreateFromLines(allLines_container.ToArray(), 5, 0.01 * Math.Abs(rootSize));
                 if (msh == null) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Mesh Could Not Be Created from the Tiles"); return; }
                 var mthMeshPts = msh.Vertices;
 

@@ -104,17 +104,12 @@ namespace Parakeet
             VecDC = VecDC * size2;
             Point3d E = D + VecDC;
 
-            Point3d A1 = A;
-            Point3d B1 = B;
-            Point3d C1 = C;
-            Point3d D1 = D;
-            Point3d E1 = E;
-            dPoints.Add(A1);
-            dPoints.Add(B1);
-            dPoints.Add(C1);
-            dPoints.Add(D1);
-            dPoints.Add(E1);
-            dPoints.Add(A1);
+            dPoints.Add(A);
+            dPoints.Add(B);
+            dPoints.Add(C);
+            dPoints.Add(D);
+            dPoints.Add(E);
+            dPoints.Add(A);
             Polyline base1 = new Polyline(dPoints);
             Tilings.Add(base1);
 

@@ -79,7 +79,6 @@ namespace Parakeet
 
                 List<Point3d> quadpts = new List<Point3d>();
                 List<Point3d> addQuadPt = new List<Point3d>();
-                List<Point3d> addQuadPt2 = new List<Point3d>();
                 List<Polyline> qpts = new List<Polyline>();
                 List<Polyline> grids = new List<Polyline>();
 

@@ -68,8 +68,7 @@ namespace Parakeet
             // segments.
             if (baseCurvePoly != null && baseCurvePoly.GetSegments().Length == 4)
             {
-                Line[] baseCurveSegments = new Line[4];
-                baseCurveSegments = baseCurvePoly.GetSegments();
+                Line[] baseCurveSegments = baseCurvePoly.GetSegments();
 
                 Plane basePlane;
                 // The return value of TryGetPlane is not checked; only the plane's normal is used
@@ -83,16 +82,14 @@ namespace Parakeet
                 rotatedCurve1.Rotate(Math.PI, basePlane.Normal, baseCurveSegments[2].PointAt(0.5));
 
                 rotatedCurve1.TryGetPolyline(out rotatedCurvePoly1);
-                Line[] rotatedCurvePoly1Segments = new Line[4];
-                rotatedCurvePoly1Segments = rotatedCurvePoly1.GetSegments();
+                Line[] rotatedCurvePoly1Segments = rotatedCurvePoly1.GetSegments();
 
                 Curve rotatedCurve2 = baseCurve[0].DuplicateCurve();
 
                 rotatedCurve2.Rotate(Math.PI, basePlane.Normal, baseCurveSegments[1].PointAt(0.5));
 
                 rotatedCurve2.TryGetPolyline(out rotatedCurvePoly2);
-                Line[] rotatedCurvePoly2Segments = new Line[4];
-                rotatedCurvePoly2Segments = rotatedCurvePoly2.GetSegments();
+                Line[] rotatedCurvePoly2Segments = rotatedCurvePoly2.GetSegments();
 
 
                 Curve rotatedCurve3 = rotatedCurve2.DuplicateCurve();
@@ -116,8 +113,7 @@ namespace Parakeet
                 {
                     for (int e = 0; e < countV; e++)
                     {
-                        Vector3d moveVec = new Vector3d(0, 0, 0);
-                        moveVec = new Vector3d((extendVecU * i) + (extendVecV * e));
+                        Vector3d moveVec = (extendVecU * i) + (extendVecV * e);
 
                         Curve tiledCurveMain = baseCurve[0].DuplicateCurve();
                         Curve tiledCurveMain1 = rotatedCurve1.DuplicateCurve();

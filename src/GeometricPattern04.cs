@@ -83,10 +83,9 @@ namespace Parakeet
 
             List<Polyline> BasePattern2cellPly = new List<Polyline>();
             List<Line> CellLines = new List<Line>();
-            List<Point3d> CellPt3 = new List<Point3d>();
             // GetSegments gives one line per edge, including the closing edge of a closed cell.
             // Each edge's From is its starting vertex.
-            CellLines.AddRange(CellPLYAli.GetSegments()); CellPt3.AddRange(CellPLYAli.ToNurbsCurve().GrevillePoints());
+            CellLines.AddRange(CellPLYAli.GetSegments());
             // This is the center of the vertices, not the area centroid. All strokes end here.
             Point3d CenterPoint = CellPLYAli.CenterPoint();
 

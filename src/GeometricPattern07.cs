@@ -63,11 +63,8 @@ namespace Parakeet
             List<Polyline> curveList = new List<Polyline>();
 
             List<Line> LineList = new List<Line>();
-            List<Point3d> PointList = new List<Point3d>();
 
             LineList.AddRange(poly.GetSegments());
-            // PointList is filled here but not read again in this method.
-            PointList.AddRange(poly.ToNurbsCurve().GrevillePoints());
 
             Point3d centerPt = poly.CenterPoint();
 

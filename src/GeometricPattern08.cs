@@ -84,10 +84,9 @@ namespace Parakeet
 
             List<Polyline> BasePattern2cellPly = new List<Polyline>();
             List<Line> CellLines = new List<Line>();
-            List<Point3d> CellPt3 = new List<Point3d>();
             // GetSegments gives one line per edge, and for a closed cell that includes the closing
             // edge. Each edge's From is the vertex where that edge starts.
-            CellLines.AddRange(CellPLYAli.GetSegments()); CellPt3.AddRange(CellPLYAli.ToNurbsCurve().GrevillePoints());
+            CellLines.AddRange(CellPLYAli.GetSegments());
             // This is the center of the polyline's vertices, not the area centroid. Every stroke
             // converges here.
             Point3d CenterPoint = CellPLYAli.CenterPoint();

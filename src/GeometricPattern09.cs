@@ -64,7 +64,6 @@ namespace Parakeet
             // Checks the number of edges
             List<Line> LineList = new List<Line>();
             List<Line> resultList = new List<Line>();
-            List<Point3d> PointList = new List<Point3d>();
 
             LineList.AddRange(poly.GetSegments());
 
@@ -72,10 +71,6 @@ namespace Parakeet
             // and an empty list is still output.
             if (LineList.Count % 2 == 0)
             {
-                // PointList and centerPt are computed but not used by the lines.
-                PointList.AddRange(poly.ToNurbsCurve().GrevillePoints());
-
-                Point3d centerPt = poly.CenterPoint();
 
                 // Creates the pattern
                 for (int i = 0; i < LineList.Count / 2; i++)

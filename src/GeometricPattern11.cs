@@ -60,7 +60,6 @@ namespace Parakeet
             Polyline poly = new Polyline();
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
-            List<Point3d> PointList = new List<Point3d>();
             List<Vector3d> firstvecList = new List<Vector3d>();
             List<Vector3d> resultvecList = new List<Vector3d>();
             List<Line> LineList = new List<Line>();

@@ -69,7 +69,6 @@ namespace Parakeet
             List<Point3d> fPoints = new List<Point3d>();
             List<Point3d> gPoints = new List<Point3d>();
 
-            List<Polyline> Tilings = new List<Polyline>();
             List<Polyline> TilingClose = new List<Polyline>();
 
 
@@ -114,14 +113,12 @@ namespace Parakeet
             // indices.
             bPoints.AddRange(base1.ToNurbsCurve().GrevillePoints());
 
-            Tilings.Add(base1);
             Polyline base2 = new Polyline(base1);
             // The mirror plane holds the edge from vertex 2 to vertex 3 and the plane normal, so
             // base2 is base1 reflected across that shared edge.
             Plane mirror1Plane = new Plane(bPoints[2], bPoints[2] - bPoints[3], basePlane.ZAxis);
             Transform m1 = Transform.Mirror(mirror1Plane);
             base2.Transform(m1);
-            Tilings.Add(base2);
 
             cPoints.AddRange(base2.ToNurbsCurve().GrevillePoints());
 
@@ -133,11 +130,8 @@ namespace Parakeet
             Polyline base1r0 = new Polyline(base1);
             base1r0.Transform(rotr0);
 
-            Tilings.Add(base1r0);
-
             Polyline base2r0 = new Polyline(base2);
             base2r0.Transform(rotr0);
-            Tilings.Add(base2r0);
 
             dPoints.AddRange(base2r0.ToNurbsCurve().GrevillePoints());
 
@@ -150,8 +144,6 @@ namespace Parakeet
             Polyline base1r1 = new Polyline(base2r0);
             base1r1.Transform(rotr1);
 
-            Tilings.Add(base1r1);
-
 
             ePoints.AddRange(base1r1.ToNurbsCurve().GrevillePoints());
 
@@ -160,8 +152,6 @@ namespace Parakeet
             Plane mirror2Plane = new Plane(ePoints[2], ePoints[2] - ePoints[3], basePlane.ZAxis);
             Transform relectr1 = Transform.Mirror(mirror2Plane);
             base2r1.Transform(relectr1);
-
-            Tilings.Add(base2r1);
 
             fPoints.AddRange(base2r1.ToNurbsCurve().GrevillePoints());
 
@@ -172,13 +162,10 @@ namespace Parakeet
             Polyline base1r2 = new Polyline(base1r1);
             base1r2.Transform(rotr2);
 
-            Tilings.Add(base1r2);
             gPoints.AddRange(base1r2.ToNurbsCurve().GrevillePoints());
 
             Polyline base2r2 = new Polyline(base2r1);
             base2r2.Transform(rotr2);
-
-            Tilings.Add(base2r2);
 
 
 
@@ -226,8 +213,6 @@ namespace Parakeet
                     TilinggExtend.Transform(rotr0mini);
                     TilinghExtend.Transform(rotr0mini);
 
-                    // Only the tilted copies are output; the Tilings list is built but never
-                    // returned.
                     TilingClose.Add(TilingaExtend);
                     TilingClose.Add(TilingbExtend);
                     TilingClose.Add(TilingcExtend);

@@ -66,8 +66,6 @@ namespace Parakeet
             if (!DA.GetData(6, ref extendY)) return;
           
 
-            List<Polyline> Tilings = new List<Polyline>();
-
 
             List<Point3d> b2Points = new List<Point3d>();
             List<Point3d> dPoints = new List<Point3d>();
@@ -111,7 +109,6 @@ namespace Parakeet
             dPoints.Add(E);
             dPoints.Add(A);
             Polyline base1 = new Polyline(dPoints);
-            Tilings.Add(base1);
 
             // A half turn about B; base2 shares vertex B with base1, and the same turn is later
             // reused for base3.
@@ -119,7 +116,6 @@ namespace Parakeet
 
             Polyline base2 = new Polyline(base1);
             base2.Transform(r1);
-            Tilings.Add(base2);
 
 
 
@@ -138,13 +134,11 @@ namespace Parakeet
             // C to B.
             Transform m1 = Transform.PlaneToPlane(new Plane(E, base3Move1, base3MoveAxis1), new Plane(C, base3Move3, base3MoveAxis2));
             base3.Transform(m1);
-            Tilings.Add(base3);
 
             b2Points.AddRange(base3.ToNurbsCurve().GrevillePoints());
 
             Polyline base4R180 = base3.Duplicate();
             base4R180.Transform(r1);
-            Tilings.Add(base4R180);
 
             cPoints.AddRange(base4R180.ToNurbsCurve().GrevillePoints());
 

@@ -79,7 +79,6 @@ namespace Parakeet
 
                 List<Point3d> quadpts = new List<Point3d>();
                 List<Point3d> addQuadPt = new List<Point3d>();
-                List<Polyline> qpts = new List<Polyline>();
                 List<Polyline> grids = new List<Polyline>();
 
                 Point3d Atpt = basePlane.Origin;
@@ -117,8 +116,6 @@ namespace Parakeet
 
                 Polyline basepltile = new Polyline(quadpts);
 
-                qpts.Add(basepltile);
-
 
 
                 Polyline basepltileCC = basepltile.Duplicate();
@@ -129,8 +126,6 @@ namespace Parakeet
                 // that edge with the original, reversed.
                 Transform mirrorVe = Transform.Rotation(Math.PI, basePlane.ZAxis, mirrorPt);
                 basepltileCC.Transform(mirrorVe);
-
-                qpts.Add(basepltileCC);
 
                 // For a degree-1 curve, the Greville points are the polyline vertices, so index 4
                 // is the rotated copy's Ccpt.

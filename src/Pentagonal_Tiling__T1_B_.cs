@@ -71,7 +71,6 @@ namespace Parakeet
 
                 List<Point3d> quadpts = new List<Point3d>();
                 List<Point3d> addQuadPt = new List<Point3d>();
-                List<Polyline> qpts = new List<Polyline>();
                 List<Polyline> grids = new List<Polyline>();
 
 
@@ -107,8 +106,6 @@ namespace Parakeet
 
                 Polyline basepltile = new Polyline(quadpts);
 
-                qpts.Add(basepltile);
-
 
                 Polyline basepltileCC = basepltile.Duplicate();
 
@@ -124,8 +121,6 @@ namespace Parakeet
 
                 Transform mirrorVe = Transform.Mirror(mirrorPt, mirrorVec);
                 basepltileCC.Transform(mirrorVe);
-
-                qpts.Add(basepltileCC);
 
                 addQuadPt.AddRange(basepltileCC.ToNurbsCurve().GrevillePoints());
 

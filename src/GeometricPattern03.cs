@@ -76,7 +76,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref Factor)) return;
 
 
-            Polyline CellPLYAli = new Polyline();
+            Polyline CellPLYAli;
             // The cell must be convertible to a polyline, else a warning ends the solve; the
             // segments and center below come from this polyline.
             if (!Cell[0].TryGetPolyline(out CellPLYAli)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }

@@ -56,7 +56,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref F)) { return; }
 
             /// Methods
-            Polyline poly = new Polyline();
+            Polyline poly;
             // A curve that is not a polyline gets a warning and no output.
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 

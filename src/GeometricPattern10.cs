@@ -56,7 +56,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref F)) { return; }
 
             /// Methods
-            Polyline poly = new Polyline();
+            Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Point3d> PointList = new List<Point3d>();

@@ -57,7 +57,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref F)) { return; }
 
             /// Methods
-            Polyline poly = new Polyline();
+            Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Vector3d> firstvecList = new List<Vector3d>();

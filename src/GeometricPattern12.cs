@@ -59,7 +59,7 @@ namespace Parakeet
             if (!DA.GetData(2, ref G)) { return; }
 
             /// Methods
-            Polyline poly = new Polyline();
+            Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             Point3d centerPt = poly.CenterPoint();
@@ -68,7 +68,7 @@ namespace Parakeet
             List<Line> tempLineList = new List<Line>();
 
             LineList.AddRange(poly.GetSegments());
-            Plane plane = new Plane();
+            Plane plane;
             // This uses the plane of the input curve; its return value is ignored.
             B[0].TryGetPlane(out plane);
 

@@ -58,7 +58,7 @@ namespace Parakeet
             if (!DA.GetData(1, ref F)) { return; }
 
             /// Methods
-            Polyline poly = new Polyline();
+            Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             Point3d centerPt = poly.CenterPoint();
@@ -74,9 +74,6 @@ namespace Parakeet
                 // The first edge is appended again so that tempLine[i + 1] exists for the last
                 // pair, closing the ring.
                 tempLine.Add(tempLine[0]);
-                Plane plane = new Plane();
-                // plane is filled but not used by the pattern.
-                B[0].TryGetPlane(out plane);
 
                 // Creates the pattern
                 for (int i = 1; i < tempLine.Count; i+= 2)

@@ -54,9 +54,9 @@ namespace Parakeet
       
       foreach (var c in colors)
       {
-        Rs.Add((double)c.R);
-        Gs.Add((double)c.G);
-        Bs.Add((double)c.B);
+        Rs.Add(c.R);
+        Gs.Add(c.G);
+        Bs.Add(c.B);
       }
       
       for (int i = 0; i < ts.Count(); i++)

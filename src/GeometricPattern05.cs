@@ -76,18 +76,18 @@ namespace Parakeet
             if (!DA.GetData(1, ref Factor)) return;
 
 
-            Polyline CellPLYAli;
+            Polyline CellPolyline;
             // The cell must be convertible to a polyline, else a warning ends the solve; the
             // segments and center below come from this polyline.
-            if (!Cell[0].TryGetPolyline(out CellPLYAli)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
+            if (!Cell[0].TryGetPolyline(out CellPolyline)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Polyline> BasePattern2cellPly = new List<Polyline>();
             List<Line> CellLines = new List<Line>();
             // GetSegments gives one line per edge, including the closing edge of a closed cell.
             // Each edge's From is its starting vertex.
-            CellLines.AddRange(CellPLYAli.GetSegments());
+            CellLines.AddRange(CellPolyline.GetSegments());
             // This is the center of the vertices, not the area centroid. All strokes end here.
-            Point3d CenterPoint = CellPLYAli.CenterPoint();
+            Point3d CenterPoint = CellPolyline.CenterPoint();
 
             // One stroke is added per edge, so the number of strokes equals the number of cell
             // edges.

@@ -77,19 +77,19 @@ namespace Parakeet
             if (!DA.GetData(1, ref Factor)) return;
 
 
-            Polyline CellPLYAli;
+            Polyline CellPolyline;
             // The cell must be convertible to a polyline, else a warning ends the solve; the
             // segments and center below come from this polyline.
-            if (!Cell[0].TryGetPolyline(out CellPLYAli)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
+            if (!Cell[0].TryGetPolyline(out CellPolyline)) { this.AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 
             List<Polyline> BasePattern2cellPly = new List<Polyline>();
             List<Line> CellLines = new List<Line>();
             // GetSegments gives one line per edge, and for a closed cell that includes the closing
             // edge. Each edge's From is the vertex where that edge starts.
-            CellLines.AddRange(CellPLYAli.GetSegments());
+            CellLines.AddRange(CellPolyline.GetSegments());
             // This is the center of the polyline's vertices, not the area centroid. Every stroke
             // converges here.
-            Point3d CenterPoint = CellPLYAli.CenterPoint();
+            Point3d CenterPoint = CellPolyline.CenterPoint();
 
             // One stroke is added per edge, so a square gives four strokes and a hexagon six.
             for (int k = 0; k < CellLines.Count; k++)

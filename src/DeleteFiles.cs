@@ -33,36 +33,35 @@ namespace Parakeet
         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, time.GetMessage());
         return;
       }
-      var boo = false;
+      var delete = false;
       var path = "";
-      var Fnames = new List<string>();
+      var fileNames = new List<string>();
 
-      if (!DA.GetData(0, ref boo)) return;
+      if (!DA.GetData(0, ref delete)) return;
       if (!DA.GetData(1, ref path)) return;
-      if (!DA.GetDataList(2, Fnames)) return;
-      var rP = path;
-      if (boo)
+      if (!DA.GetDataList(2, fileNames)) return;
+      if (delete)
       {
-        if (Directory.Exists(rP))
+        if (Directory.Exists(path))
         {
           // Deletion only runs when the toggle is true and the folder exists; each name is joined
           // to the folder path and names with no matching file are skipped.
           System.Threading.Thread.Sleep(1);
 
           //ok and now delete each file
-          foreach (var item in Fnames)
+          foreach (var item in fileNames)
           {
-            var fi = Path.Combine(rP, item);
-            if (File.Exists(fi)) File.Delete(fi);
+            var filePath = Path.Combine(path, item);
+            if (File.Exists(filePath)) File.Delete(filePath);
           }
         }
 
       }
       // The listing runs whether or not anything was deleted, so the output shows the folder
       // contents after any deletion.
-      var Fi = Directory.GetFiles(path);
+      var files = Directory.GetFiles(path);
 
-      DA.SetDataList(0, Fi);
+      DA.SetDataList(0, files);
 
     }
 

@@ -53,8 +53,8 @@ namespace Parakeet
             // ToArcsAndLines returns a single polycurve of arcs and line segments; its segment
             // lengths stay between minLength and maxLength, and an angle tolerance of 0 leaves the
             // choice of default to RhinoCommon.
-            Curve inCurveCast = inCurve[0].ToArcsAndLines(inTol, inAngleTol, minLength, maxLength);
-            DA.SetData(0, inCurveCast);
+            Curve arcsAndLines = inCurve[0].ToArcsAndLines(inTol, inAngleTol, minLength, maxLength);
+            DA.SetData(0, arcsAndLines);
         }
         protected override System.Drawing.Bitmap Icon => Properties.Resources.curvetoarc24;
         public override GH_Exposure Exposure

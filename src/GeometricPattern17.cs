@@ -35,25 +35,25 @@ namespace Parakeet
         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, time.GetMessage());
         return;
       }
-      Curve Apl = null;
-      int lnCnt = 0;
-      double Bh = 0.0, Bw = 0.0;
+      Curve cell = null;
+      int segmentCount = 0;
+      double factor1 = 0.0, factor2 = 0.0;
 
 
 
-      if (!DA.GetData(0, ref Apl)) return;
-      if (!DA.GetData(1, ref lnCnt)) return;
-      if (!DA.GetData(2, ref Bh)) return;
-      if (!DA.GetData(3, ref Bw)) return;
+      if (!DA.GetData(0, ref cell)) return;
+      if (!DA.GetData(1, ref segmentCount)) return;
+      if (!DA.GetData(2, ref factor1)) return;
+      if (!DA.GetData(3, ref factor2)) return;
 
       // Only closed cells with Factor 1 in [0, 1], at least one segment and a positive Factor 2
       // are processed; any other input gives no output.
-      if (Apl.IsClosed && (Bh >= 0) && (Bh <= 1) && (lnCnt >= 1) && (Bw > 0))
+      if (cell.IsClosed && (factor1 >= 0) && (factor1 <= 1) && (segmentCount >= 1) && (factor2 > 0))
       {
         // The cell is rebuilt as a degree 1 polyline through its kink points so that each segment
         // is one straight cell edge.
-        Apl = Curve.CreateControlPointCurve(GetKinkPoints(Apl), 1);
-        var baseLines = Apl.DuplicateSegments();
+        cell = Curve.CreateControlPointCurve(GetKinkPoints(cell), 1);
+        var baseLines = cell.DuplicateSegments();
 
         //curve fractions
         var finalresult = new List<Curve>();
@@ -62,38 +62,38 @@ namespace Parakeet
           var start = bl.PointAtStart;
           var midp = bl.PointAtNormalizedLength(0.5);
           var end = bl.PointAtEnd;
-          // endf and startf lie between the edge midpoint and its ends; with Bh 0.5 each sits
-          // halfway from the midpoint to an end.
-          var endf = (end - midp) * Bh + midp;
-          var startf = (start - midp) * Bh + midp;
+          // endf and startf lie between the edge midpoint and its ends; with factor1 0.5 each
+          // sits halfway from the midpoint to an end.
+          var endf = (end - midp) * factor1 + midp;
+          var startf = (start - midp) * factor1 + midp;
 
           double po;
-          Apl.ClosestPoint(midp, out po);
+          cell.ClosestPoint(midp, out po);
           // Moving the seam to the edge midpoint keeps the split below from running through the
           // seam.
-          Apl.ChangeClosedCurveSeam(po);
-          // With Bh at 0 both split points fall on the midpoint, so the whole cell is used as a
-          // degree 2 curve, its points are pulled toward the midpoint by Bw and the loop is closed
-          // by repeating the first point.
-          if (Bh == 0.0)
+          cell.ChangeClosedCurveSeam(po);
+          // With factor1 at 0 both split points fall on the midpoint, so the whole cell is used as
+          // a degree 2 curve, its points are pulled toward the midpoint by factor2 and the loop is
+          // closed by repeating the first point.
+          if (factor1 == 0.0)
           {
-            var kp = GetKinkPoints(Apl);
+            var kp = GetKinkPoints(cell);
 
             var newCyrc = Curve.CreateControlPointCurve(kp, 2);
 
             newCyrc.ClosestPoint(midp, out po);
             newCyrc.ChangeClosedCurveSeam(po);
-            newCyrc.DivideByCount(lnCnt, true, out Point3d[] newdiv);
-            for (int i = 0; i < newdiv.Length; i++) newdiv[i] = (newdiv[i] - midp) * Bw + midp;
+            newCyrc.DivideByCount(segmentCount, true, out Point3d[] newdiv);
+            for (int i = 0; i < newdiv.Length; i++) newdiv[i] = (newdiv[i] - midp) * factor2 + midp;
             finalresult.Add(Curve.CreateControlPointCurve(newdiv.Concat(new[] { newdiv[0] }).ToArray(), 1));
           }
           else
           {
 
-            Apl.ClosestPoint(endf, out double pe);
-            Apl.ClosestPoint(startf, out double pst);
+            cell.ClosestPoint(endf, out double pe);
+            cell.ClosestPoint(startf, out double pst);
 
-            var splitted = Apl.Split(new double[2] { pe, pst });
+            var splitted = cell.Split(new double[2] { pe, pst });
             var sortOR = new double[2] { splitted[0].GetLength(), splitted[1].GetLength() };
             // After sorting by length, splitted[0] is the shorter piece, the edge part between the
             // two points, and splitted[1] is the rest of the cell used to shape the arc.
@@ -106,14 +106,14 @@ namespace Parakeet
             var Kp = GetKinkPoints(splitted0);
             var cyrv = Curve.CreateControlPointCurve(Kp, 2);
             cyrv.Reverse();
-            cyrv.DivideByCount(lnCnt, true, out Point3d[] parsInt);
-            splitted[0].DivideByCount(lnCnt, true, out Point3d[] parsBase);
+            cyrv.DivideByCount(segmentCount, true, out Point3d[] parsInt);
+            splitted[0].DivideByCount(segmentCount, true, out Point3d[] parsBase);
             // Points are paired one to one, so a count mismatch ends the whole solve with no
             // output.
             if (parsInt.Length != parsBase.Length) return;
-            // Each arc point is moved from its base point by Bw; at 1 it stays on the arc, at 0 it
-            // lands on the base edge.
-            for (int i = 0; i < parsBase.Length; i++) parsInt[i] = (parsInt[i] - parsBase[i]) * Bw + parsBase[i];
+            // Each arc point is moved from its base point by factor2; at 1 it stays on the arc, at 0
+            // it lands on the base edge.
+            for (int i = 0; i < parsBase.Length; i++) parsInt[i] = (parsInt[i] - parsBase[i]) * factor2 + parsBase[i];
             finalresult.Add(Curve.CreateControlPointCurve(parsInt, 1));
           }
         }

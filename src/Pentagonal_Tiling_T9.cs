@@ -150,8 +150,8 @@ namespace Parakeet
 
             Polyline base2r1 = new Polyline(base1r1);
             Plane mirror2Plane = new Plane(ePoints[2], ePoints[2] - ePoints[3], basePlane.ZAxis);
-            Transform relectr1 = Transform.Mirror(mirror2Plane);
-            base2r1.Transform(relectr1);
+            Transform reflectr1 = Transform.Mirror(mirror2Plane);
+            base2r1.Transform(reflectr1);
 
             fPoints.AddRange(base2r1.ToNurbsCurve().GrevillePoints());
 

@@ -179,7 +179,7 @@ namespace Parakeet
         #region MethodForLoops
         public List<int> newHunters(List<Line> LstLn, List<Point3d> x)
         {
-            List<int> FoodInd = new List<int>();
+            List<int> HunterInd = new List<int>();
             List<Point3d> p = new List<Point3d>();
             for (int i = 0; i < LstLn.Count; i++)
             {
@@ -194,12 +194,12 @@ namespace Parakeet
                     // points closer than that both become hunters for one line end.
                     if (p[l].DistanceTo(x[v]) < 0.01)
                     {
-                        FoodInd.Add(v);
+                        HunterInd.Add(v);
                     }
                 }
 
             }
-            var sortArr = FoodInd.ToArray();
+            var sortArr = HunterInd.ToArray();
             Array.Sort(sortArr);
             List<int> ListOnly = new List<int>();
             ListOnly.AddRange(sortArr);
@@ -211,12 +211,6 @@ namespace Parakeet
         {
             List<int> FoodInd = new List<int>();
             List<int> Fi = new List<int>();
-            List<Point3d> p = new List<Point3d>();
-            for (int i = 0; i < LstLn.Count; i++)
-            {
-                p.Add(LstLn[i].PointAt(1));
-
-            }
 
             //try to find the index of food that is going to become hunter and then remove it from our startig list for food
             Fi.AddRange(newHunters(LstLn, x));

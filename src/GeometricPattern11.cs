@@ -49,14 +49,12 @@ namespace Parakeet
                 return;
             }
 
-            // 01-Parameters
             Curve[] B = new Curve[1];
             double F = 0.5;
 
             if (!DA.GetData(0, ref B[0])) { return; }
             if (!DA.GetData(1, ref F)) { return; }
 
-            /// Methods
             Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 

@@ -49,7 +49,6 @@ namespace Parakeet
                 return;
             }
 
-            // 01-Parameters
             Curve[] B = new Curve[1];
             double F = 0.5;
             double G = 0.5;
@@ -58,7 +57,6 @@ namespace Parakeet
             if (!DA.GetData(1, ref F)) { return; }
             if (!DA.GetData(2, ref G)) { return; }
 
-            /// Methods
             Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 

@@ -48,7 +48,6 @@ namespace Parakeet
                 return;
             }
 
-            // 01-Parameters
             Curve[] B = new Curve[1];
             // This 0.25 only applies if the input is missing; the input's own default of 0.3
             // normally replaces it.
@@ -57,7 +56,6 @@ namespace Parakeet
             if (!DA.GetData(0, ref B[0])) { return; }
             if (!DA.GetData(1, ref F)) { return; }
 
-            /// Methods
             Polyline poly;
             if (!B[0].TryGetPolyline(out poly)) { AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, "Base Polygon Should Be a Polyline"); return; }
 

@@ -237,8 +237,6 @@ namespace Parakeet
 
 
 
-                //Let's do some cooking
-                //1. Create a lines
                 List<Line> trueLines = new List<Line>();
                 List<Curve> allLines_container = new List<Curve>();
                 List<Curve> finalplgons = new List<Curve>();

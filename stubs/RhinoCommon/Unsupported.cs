@@ -13,7 +13,6 @@ namespace Rhino.Geometry
 
   public partial struct Vector3d
   {
-    public Vector3d(Vector3d vector) => throw new NotSupportedException();
     public bool Rotate(double angleRadians, Vector3d rotationAxis) => throw new NotSupportedException();
     public bool Unitize() => throw new NotSupportedException();
   }
@@ -60,7 +59,6 @@ namespace Rhino.Geometry
 
   public class Polyline : List<Point3d>
   {
-    public Polyline() => throw new NotSupportedException();
     public Polyline(IEnumerable<Point3d> collection) => throw new NotSupportedException();
     public bool Transform(Transform xform) => throw new NotSupportedException();
     public Point3d CenterPoint() => throw new NotSupportedException();

@@ -38,7 +38,7 @@ namespace Parakeet
       if (!DA.GetData(0, ref curve)) return;
       if (!DA.GetData(1, ref tol)) return;
 
-      // Run the kneel point function
+      // Run the kink point function
       GetKinkPointsWithEnds(curve, tol, out List<Point3d> points, out List<double> parameters);
 
       DA.SetDataList(0, points);

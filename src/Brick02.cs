@@ -253,11 +253,6 @@ namespace Parakeet
                         TempB1.AddRange(Curve.JoinCurves(OffsetCrvs1));
                         OffsetCrvs1.Clear();
                     }
-
-                    // OffsetCrvs1 has already been cleared by this point, so this join adds
-                    // nothing to TempB1.
-                    TempB1.AddRange(Curve.JoinCurves(OffsetCrvs1));
-                    OffsetCrvs1.Clear();
                 }
 
                 foreach (Polyline p in SQPolyBrickLines)
